@@ -1,4 +1,4 @@
-// The host's part: loads the plugin as the mod loader does and runs its frames as Unity does.
+// The host: loads the plugin as the mod loader does and runs frames as Unity does.
 using System;
 using System.Globalization;
 using System.Reflection;
@@ -10,12 +10,7 @@ void Call(string method) => typeof(AegirsWrathPlugin).GetMethod(method, BindingF
 Call("Awake");
 EnvMan.instance = new EnvMan { Day = float.Parse(args[0], CultureInfo.InvariantCulture) };
 ZoneSystem.instance = new ZoneSystem();
-var roots = new Transform[3];
-for (int i = 0; i < roots.Length; i++)
-{
-    roots[i] = new Transform { position = new Vector3 { y = 30f } };
-    new WaterVolume().transform.parent = roots[i];
-}
+for (int i = 0; i < 3; i++) new WaterVolume().transform.parent = new Transform { position = new Vector3 { y = 30f } };
 Time.unscaledDeltaTime = 1f / 60f;
 for (int frame = 0; frame < 300; frame++) Call("Update");
-foreach (Transform root in roots) Console.WriteLine($"Water root at {root.position.y:F3} m");
+foreach (WaterVolume volume in WaterVolume.Instances) Console.WriteLine($"Water root at {volume.transform.parent.position.y:F3} m");

@@ -1,4 +1,4 @@
-// Stand-in for BepInEx, the mod loader: the plugin attribute, its base class, settings file and logger.
+// Stand-in for the BepInEx mod loader: plugin attribute, base class, settings file and logger.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -8,16 +8,15 @@ using UnityEngine;
 
 namespace BepInEx
 {
-    public sealed class BepInPlugin : Attribute
+    public class BepInPlugin : Attribute
     {
+        public readonly string GUID, Name;
+
         public BepInPlugin(string guid, string name, string version)
         {
             GUID = guid;
             Name = name;
         }
-
-        public string GUID { get; }
-        public string Name { get; }
     }
 
     public abstract class BaseUnityPlugin : MonoBehaviour
@@ -25,7 +24,8 @@ namespace BepInEx
         protected BaseUnityPlugin()
         {
             var info = (BepInPlugin)Attribute.GetCustomAttribute(GetType(), typeof(BepInPlugin));
-            Config = new ConfigFile(Path.Combine("BepInEx", "config", info.GUID + ".cfg"));
+            Directory.CreateDirectory("BepInEx/config");
+            Config = new ConfigFile($"BepInEx/config/{info.GUID}.cfg");
             Logger = new ManualLogSource { Name = info.Name };
         }
 
@@ -33,9 +33,9 @@ namespace BepInEx
         protected ManualLogSource Logger { get; }
     }
 
-    public sealed class ManualLogSource
+    public class ManualLogSource
     {
-        public string Name { get; set; }
+        public string Name;
 
         public void LogInfo(object data) => Console.WriteLine($"[Info: {Name}] {data}");
     }
@@ -43,13 +43,13 @@ namespace BepInEx
 
 namespace BepInEx.Configuration
 {
-    public sealed class ConfigEntry<T>
+    public class ConfigEntry<T>
     {
-        public T Value { get; set; }
+        public T Value;
     }
 
-    // Lines of "[Section]", "## description" and "Key = value"; a missing setting is added under its section.
-    public sealed class ConfigFile
+    // Lines of "[Section]", "## description" and "Key = value".
+    public class ConfigFile
     {
         private readonly string _path;
 
@@ -58,21 +58,15 @@ namespace BepInEx.Configuration
         public ConfigEntry<T> Bind<T>(string section, string key, T defaultValue, string description)
         {
             var lines = new List<string>(File.Exists(_path) ? File.ReadAllLines(_path) : new string[0]);
-            int at = lines.IndexOf($"[{section}]");
-            if (at < 0)
-            {
-                lines.Add($"[{section}]");
-                at = lines.Count - 1;
-            }
-            int end = at + 1;
+            if (!lines.Contains($"[{section}]")) lines.Add($"[{section}]");
+            int end = lines.IndexOf($"[{section}]") + 1;
             for (; end < lines.Count && !lines[end].StartsWith("["); end++)
             {
-                string[] pair = lines[end].Split(new[] { '=' }, 2);
+                string[] pair = lines[end].Split('=');
                 if (pair.Length == 2 && pair[0].Trim() == key)
                     return new ConfigEntry<T> { Value = (T)Convert.ChangeType(pair[1].Trim(), typeof(T), CultureInfo.InvariantCulture) };
             }
             lines.InsertRange(end, new[] { "## " + description, $"{key} = {Convert.ToString(defaultValue, CultureInfo.InvariantCulture)}" });
-            Directory.CreateDirectory(Path.GetDirectoryName(_path));
             File.WriteAllLines(_path, lines);
             return new ConfigEntry<T> { Value = defaultValue };
         }

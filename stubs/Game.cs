@@ -1,4 +1,4 @@
-// Stand-in for the game's classes that the plugin reads; the host sets their state.
+// Stand-in for the game's classes; the host sets their state.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -6,7 +6,7 @@ public class EnvMan
 {
     public static EnvMan instance;
 
-    // The day and its fraction, as 120.5 for the middle of day 120.
+    // 120.5 is the middle of day 120.
     public float Day;
 
     public int GetDay() => (int)Day;
@@ -18,10 +18,9 @@ public class ZoneSystem
     public static ZoneSystem instance;
 }
 
-// An active water volume registers itself in Instances.
 public class WaterVolume : MonoBehaviour
 {
-    public static List<WaterVolume> Instances { get; } = new List<WaterVolume>();
+    public static List<WaterVolume> Instances = new List<WaterVolume>();
 
     public WaterVolume() => Instances.Add(this);
 }

@@ -5,13 +5,13 @@ namespace UnityEngine
 {
     public class MonoBehaviour
     {
-        public Transform transform { get; } = new Transform();
+        public Transform transform = new Transform();
     }
 
     public class Transform
     {
-        public Vector3 position { get; set; }
-        public Transform parent { get; set; }
+        public Vector3 position;
+        public Transform parent;
     }
 
     public struct Vector3
@@ -27,7 +27,6 @@ namespace UnityEngine
         public static float Abs(float f) => Math.Abs(f);
     }
 
-    // The host sets the frame's unscaled time step.
     public static class Time
     {
         public static float unscaledDeltaTime { get; set; }
